@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+// Runs the stand-in's frames on the scenes and assets that example/ builds
+static class Scene {
+	public static void Empty () {
+		Engine.Reset ();
+		Game.Assets ();
+	}
+	public static void Run (float seconds) {
+		for (int i = 0; i < (int)(seconds * 60 + 0.5f); i++) Engine.Frame (1 / 60f);
+	}
+	public static List<GameObject> Named (string name) => Engine.objects.Where (g => g.name == name).ToList ();
+	public static GameObject Spawn (string asset, float x, float y, float z) => (GameObject)UnityEngine.Object.Instantiate (Resources.Load (asset), new Vector3 (x, y, z), Quaternion.Euler (0, 0, 0));
+	public static bool Within (Vector3 v, float range) => Math.Abs (v.x) <= range && Math.Abs (v.y) <= range && Math.Abs (v.z) <= range;
+}
