@@ -31,8 +31,9 @@ namespace UnityEngine {
 			Time.time += Time.deltaTime;
 			List<MonoBehaviour> behaviours = Behaviours ();
 			foreach (MonoBehaviour b in behaviours) if (started.Add (b)) Send (b, "Start", null);
-			foreach (MonoBehaviour b in behaviours) Send (b, "Update", null);
+			// As in Unity, the physics step and its messages come before Update
 			Physics.Step (Time.deltaTime);
+			foreach (MonoBehaviour b in behaviours) Send (b, "Update", null);
 			foreach (MonoBehaviour b in Behaviours ()) if (started.Contains (b)) Send (b, "LateUpdate", null);
 			foreach (var due in destroys.Where (d => d.time <= Time.time).ToList ()) {
 				destroys.Remove (due);
