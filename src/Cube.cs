@@ -57,7 +57,7 @@ public class Cube : MonoBehaviour {
 				cubeRigid.AddTorque(Vector3.Cross(gravity,enemyDir) * Time.deltaTime * moveTorque);
 			} else {
 				cubeRigid.AddTorque(right * Time.deltaTime * -moveTorque);
-				cubeRigid.AddForce(findScript.enemyHeading * Time.deltaTime * -moveSpeed/30);
+				cubeRigid.AddForce(findScript.nearestHeading * Time.deltaTime * -moveSpeed/30);
 				// Pushes toward matching the enemy's velocity, so the chaser keeps pace with a
 				// moving target.
 				cubeRigid.AddForce((findScript.nearestEnemy.gameObject.GetComponent<Rigidbody>().velocity - cubeRigid.velocity).normalized * Time.deltaTime * moveSpeed);

@@ -66,6 +66,7 @@ public class Obstacle : MonoBehaviour
 						coreColor = coreColor * (HP / 50);
 						coreColor.a = 100;
 						LightIntensity = LightIntensity * (HP / 50);
+						if (GetComponent<Light> ()) GetComponent<Light> ().intensity = LightIntensity;
 				}
 
 		}
