@@ -18,6 +18,13 @@ public static class Game {
 		return g;
 	}
 
+	// A trigger zone: a box that sends trigger messages and blocks nothing
+	public static GameObject Trigger (string name, string tag, float size) {
+		GameObject g = Box (name, tag, size, size, size);
+		g.GetComponent<BoxCollider> ().isTrigger = true;
+		return g;
+	}
+
 	static Rigidbody Body (GameObject g) {
 		Rigidbody body = g.AddComponent<Rigidbody> ();
 		body.useGravity = false;
@@ -84,12 +91,8 @@ public static class Game {
 		hud.AddComponent<Text> ();
 		hud.AddComponent<EnemysLeft> ();
 		new GameObject ("Health Bar").AddComponent<HealthBar> ();
-		GameObject zone = Box ("Gravity Zone", "BoxGravity", 30, 30, 30);
-		zone.GetComponent<BoxCollider> ().isTrigger = true;
-		zone.transform.rotation = Quaternion.Euler (0, 0, 30);
-		GameObject planet = Box ("Planet", "Planet", 20, 20, 20);
-		planet.GetComponent<BoxCollider> ().isTrigger = true;
-		planet.transform.position = new Vector3 (80, 0, 0);
+		Trigger ("Gravity Zone", "BoxGravity", 30).transform.rotation = Quaternion.Euler (0, 0, 30);
+		Trigger ("Planet", "Planet", 20).transform.position = new Vector3 (80, 0, 0);
 		GameObject red = Box ("Red Cube", "Enemy", 1, 1, 1);
 		red.AddComponent<CubeInfo> ();
 		red.AddComponent<CubeMovement> ();

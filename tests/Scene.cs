@@ -22,10 +22,7 @@ static class Scene {
 	public static bool Near (Vector3 a, Vector3 b, float tolerance = 0.01f) => (a - b).magnitude < tolerance;
 	// A BoxGravity trigger of 20 at the origin, turned so that its up is not the world's
 	public static GameObject Zone () {
-		GameObject zone = new GameObject ("Zone") { tag = "BoxGravity" };
-		BoxCollider box = zone.AddComponent<BoxCollider> ();
-		box.isTrigger = true;
-		box.size = new Vector3 (20, 20, 20);
+		GameObject zone = Game.Trigger ("Zone", "BoxGravity", 20);
 		zone.transform.rotation = Quaternion.Euler (0, 0, 30);
 		return zone;
 	}
