@@ -28,6 +28,7 @@ public class CubeMovement : MonoBehaviour {
 		// The start value 100000 is compared with squared distances, so only targets within about
 		// 316 units can be picked.
 		nearestDist = 100000;
+		nearestEnemy = null;
 		for (int i = 0; i < enemyList.Length; i++) {
 			enemyPos = enemyList[i].transform.position;
 			enemyHeading = cubePos - enemyPos;
@@ -53,6 +54,7 @@ public class CubeMovement : MonoBehaviour {
 			}
 		} else if (enemyScript != null) {
 			findEnemy(enemyTag);
+			if (!nearestEnemy) return;
 			enemyDir = nearestHeading.normalized;
 			cubeRigid = gameObject.GetComponent<Rigidbody>();
 			Vector3 right = Vector3.Cross(new Vector3(enemyDir.x,0,enemyDir.z), new Vector3(enemyDir.x,1,enemyDir.z));
