@@ -8,9 +8,8 @@ public class DeathSound : MonoBehaviour
 	void Start ()
 	{
 		Object[] audio = Resources.LoadAll ("deaths");
-		// The integer range excludes 10, so the index runs 1 to 9 and needs at least 10 clips in
-		// "deaths".
-		int index = Random.Range (1, 10);
+		// The integer range excludes its end, so any clip in "deaths" can be picked
+		int index = Random.Range (0, audio.Length);
 		AudioSource aud = gameObject.GetComponent<AudioSource> ();
 		aud.pitch = Random.Range (0.8f, 1.2f);
 		aud.PlayOneShot (audio [index] as AudioClip);

@@ -46,6 +46,7 @@ public class FindEnemy : MonoBehaviour {
 	}
 	void CheckLOS(int index) {
 		RaycastHit hit;
+		inSight = false;
 		// The layer number itself is used as the mask, not a bit shifted by it.
 		LayerMask thisLayer = gameObject.layer;
 		// The ray runs from self toward the enemy and ignores triggers, so gravity zones do not

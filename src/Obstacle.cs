@@ -9,12 +9,14 @@ public class Obstacle : MonoBehaviour
 		Color resetColor = Color.white;
 		Color color;
 		Color coreColor;
+		Color restCore;
 		float lerp;
 		float resetTime;
 		bool active = true;
 		Renderer[] shader;
 		float HP;
 		float LightIntensity;
+		float restIntensity;
 		void Start ()
 		{
 				shader = gameObject.GetComponentsInChildren<Renderer> ();
@@ -46,6 +48,8 @@ public class Obstacle : MonoBehaviour
 						resetTime = 1.0f;
 						break;
 				}
+				restCore = coreColor;
+				restIntensity = LightIntensity;
 		}
 
 		void Update ()
@@ -63,9 +67,9 @@ public class Obstacle : MonoBehaviour
 						active = false;
 						lerp = 0;
 						// HP over 50 sets the scale: 25 HP halves the glow and light intensity.
-						coreColor = coreColor * (HP / 50);
+						coreColor = restCore * (HP / 50);
 						coreColor.a = 100;
-						LightIntensity = LightIntensity * (HP / 50);
+						LightIntensity = restIntensity * (HP / 50);
 						if (GetComponent<Light> ()) GetComponent<Light> ().intensity = LightIntensity;
 				}
 
@@ -91,6 +95,8 @@ public class Obstacle : MonoBehaviour
 			case "Enemy":
 				CubeInfo infoE = gameObject.GetComponent<CubeInfo> ();
 				HP = infoE.HP;
+				break;
+			case "Obstacle":
 				break;
 			default:
 				// Untagged cubes use a fixed 30 HP for the glow scale.

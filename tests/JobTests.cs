@@ -106,7 +106,7 @@ public class JobTests {
 		Scene.Empty ();
 		AudioSource audio = Scene.Spawn ("PlayDeath", 0, 0, 0).GetComponent<AudioSource> ();
 		Scene.Run (4.9f);
-		Assert.Contains (audio.played, Resources.LoadAll ("deaths").Skip (1));
+		Assert.Contains (audio.played, Resources.LoadAll ("deaths"));
 		Assert.InRange (audio.pitch, 0.8f, 1.2f);
 		Assert.True (audio);
 		Scene.Run (0.2f);
