@@ -111,7 +111,7 @@ public class SceneTests {
 		Rigidbody body = red.GetComponent<Rigidbody> ();
 		Assert.True (Scene.Near (body.velocity.normalized, (GameObject.Find ("Player").transform.position - red.transform.position).normalized));
 		Assert.True (body.angularVelocity.magnitude > 0);
-		// Beyond about 316 units of every Friend it is left alone
+		// Beyond about 316 units of every Friend it is left alone, once the push of the frame before is spent
 		red.transform.position = new Vector3 (0, 0, 400);
 		Scene.Run (1 / 60f);
 		Vector3 velocity = body.velocity;
