@@ -9,7 +9,7 @@ public class ChangeTheColor : MonoBehaviour {
 	void Update () {
 		if (Input.GetButton ("Fire1")) {
 			GetComponent<Light>().color = Color.cyan;
-			Instantiate((GameObject)Resources.Load("Sparks"), gameObject.transform.position, gameObject.transform.rotation);
+			Instantiate(Resources.Load("Sparks"), gameObject.transform.position, gameObject.transform.rotation);
 		}
 	}
 }

@@ -46,7 +46,7 @@ public class Cube : MonoBehaviour {
 			// The dead flag keeps the death effect to a single spawn even though HP stays at or
 			// below zero.
 			if (!dead) {
-				Instantiate((GameObject)Resources.Load("PlayDeath"),gameObject.transform.position, gameObject.transform.rotation);
+				Instantiate(Resources.Load("PlayDeath"),gameObject.transform.position, gameObject.transform.rotation);
 				dead = true;
 			}
 		} else if (findScript.nearestEnemy) {

@@ -49,7 +49,7 @@ public class CubeMovement : MonoBehaviour {
 	void Update () {
 		if (HP <= 0) {
 			if (!dead) {
-				Instantiate((GameObject)Resources.Load("PlayDeath"),gameObject.transform.position, gameObject.transform.rotation);
+				Instantiate(Resources.Load("PlayDeath"),gameObject.transform.position, gameObject.transform.rotation);
 				dead = true;
 			}
 		} else if (enemyScript != null) {

@@ -8,7 +8,7 @@ public class Player : MonoBehaviour {
 	void Update () {
 		if (Input.GetButtonDown ("Fire1")) {
 			// The laser flies along its negative forward, so it is turned half round from the camera.
-			Instantiate ((GameObject)Resources.Load ("Laser"), transform.position + cameraTransform.forward * 3, cameraTransform.rotation * Quaternion.Euler (0, 180, 0));
+			Instantiate (Resources.Load ("Laser"), transform.position + cameraTransform.forward * 3, cameraTransform.rotation * Quaternion.Euler (0, 180, 0));
 		}
 	}
 }
