@@ -46,7 +46,6 @@ public class CameraOrbitCopy : MonoBehaviour {
 		if (gravityScript.gravity != null) {
 			float anglex = gameObject.transform.eulerAngles.x;
 			float angley = gameObject.transform.eulerAngles.y;
-			float anglez = gameObject.transform.eulerAngles.z;
 			float gravityAnglex = gravityScript.gravity.transform.eulerAngles.x;
 			float gravityAngley = gravityScript.gravity.transform.eulerAngles.y;
 			float gravityAnglez = gravityScript.gravity.transform.eulerAngles.z;

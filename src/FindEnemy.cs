@@ -51,8 +51,7 @@ public class FindEnemy : MonoBehaviour {
 		LayerMask thisLayer = gameObject.layer;
 		// The ray runs from self toward the enemy and ignores triggers, so gravity zones do not
 		// block sight.
-		bool physR = Physics.Raycast(transform.position, -enemyHeading, out hit, 1000000, ~thisLayer, QueryTriggerInteraction.Ignore);
-		if (physR) {
+		if (Physics.Raycast(transform.position, -enemyHeading, out hit, 1000000, ~thisLayer, QueryTriggerInteraction.Ignore)) {
 			if (hit.transform == enemyList[index].transform) {
 				inSight = true;
 			}

@@ -25,8 +25,7 @@ public class Obstacle : MonoBehaviour
 						changeColor = Color.yellow;
 						resetColor = Color.cyan;
 						coreColor = Color.white;
-						CubeInfo infoF = gameObject.GetComponent<CubeInfo> (); 
-						HP = infoF.HP;
+						HP = gameObject.GetComponent<CubeInfo> ().HP;
 						LightIntensity = gameObject.GetComponent<Light> ().intensity;
 						resetTime = 5.0f;
 						break;
@@ -34,8 +33,7 @@ public class Obstacle : MonoBehaviour
 						changeColor = Color.yellow;
 						resetColor = Color.red;
 						coreColor = Color.white;
-						CubeInfo infoE = gameObject.GetComponent<CubeInfo> (); 
-						HP = infoE.HP;
+						HP = gameObject.GetComponent<CubeInfo> ().HP;
 						LightIntensity = gameObject.GetComponent<Light> ().intensity;
 						resetTime = 5.0f;
 						break;
@@ -89,12 +87,10 @@ public class Obstacle : MonoBehaviour
 		{
 		switch (gameObject.tag) {
 			case "Friend":
-				CubeInfo infoF = gameObject.GetComponent<CubeInfo> ();
-				HP = infoF.HP;
+				HP = gameObject.GetComponent<CubeInfo> ().HP;
 				break;
 			case "Enemy":
-				CubeInfo infoE = gameObject.GetComponent<CubeInfo> ();
-				HP = infoE.HP;
+				HP = gameObject.GetComponent<CubeInfo> ().HP;
 				break;
 			case "Obstacle":
 				break;
