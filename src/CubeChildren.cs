@@ -49,7 +49,7 @@ public class CubeChildren : MonoBehaviour {
 			transform.localScale = new Vector3(scale,scale,scale);
 			colorLerp += 0.5f * Time.deltaTime;
 			colorLerp = Mathf.Clamp(colorLerp,0,1);
-			Renderer shader = gameObject.GetComponent<Renderer>();
+			Renderer renderer = gameObject.GetComponent<Renderer>();
 			// Brightness falls from 5 to 0 over 2 seconds, at 0.5 per second.
 			float bright = Mathf.Lerp(5,0,colorLerp);
 			switch (red) {
@@ -62,8 +62,8 @@ public class CubeChildren : MonoBehaviour {
 				break;
 			}
 			color.a = bright;
-			shader.material.SetColor("_EmissionColor", color);
-			shader.material.SetColor("_Color", color);
+			renderer.material.SetColor("_EmissionColor", color);
+			renderer.material.SetColor("_Color", color);
 		}
 	}
 	void NoHealth() {

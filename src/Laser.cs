@@ -27,10 +27,10 @@ public class Laser : MonoBehaviour {
 	void OnCollisionEnter(Collision col) {
 		dead = true;
 		GameObject particles = Instantiate (Particles, source.position, gameObject.transform.rotation) as GameObject;
-		ParticleGravity particleS = particles.GetComponent<ParticleGravity> ();
+		ParticleGravity particleScript = particles.GetComponent<ParticleGravity> ();
 		// The impact particles take the current gravity state so they fall the same way.
-		particleS.inTrigger = gravity;
-		particleS.gravity = gDir;
+		particleScript.inTrigger = gravity;
+		particleScript.gravity = gDir;
 		if (col.gameObject.tag == "Enemy") {
 			CubeInfo info = col.gameObject.GetComponent<CubeInfo> ();
 			// Each hit costs an Enemy 10 HP and pushes it with pushForce.

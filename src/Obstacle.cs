@@ -13,13 +13,13 @@ public class Obstacle : MonoBehaviour
 		float lerp;
 		float resetTime;
 		bool active = true;
-		Renderer[] shader;
+		Renderer[] renderers;
 		float HP;
 		float LightIntensity;
 		float restIntensity;
 		void Start ()
 		{
-				shader = gameObject.GetComponentsInChildren<Renderer> ();
+				renderers = gameObject.GetComponentsInChildren<Renderer> ();
 				switch (gameObject.tag) {
 				case "Friend":
 						changeColor = Color.yellow;
@@ -103,10 +103,10 @@ public class Obstacle : MonoBehaviour
 						// of a second.
 						lerp += resetTime * Time.deltaTime;
 						color = Color.Lerp (changeColor, resetColor, lerp);
-						for (int i=0; i<shader.Length; i++) {
+						for (int i=0; i<renderers.Length; i++) {
 								gameObject.GetComponent<Renderer> ().material.SetColor ("_Color", color);
 								gameObject.GetComponent<Renderer> ().material.SetColor ("_EmissionColor", color);
-								shader [i].material.SetColor ("_EmissionColor", coreColor);
+								renderers [i].material.SetColor ("_EmissionColor", coreColor);
 						}
 				}
 }
